@@ -140,10 +140,7 @@ public class EnemyBoss1 : BossMaster {
         flagMuki *= -1; Speed *= -1;    //方向転換
     }
 
-    /// <summary>
-    /// This name is not a Unity physics message, so the engine never calls it by itself.
-    /// </summary>
-    void OnCollisionEnterD(Collision2D other)
+    void OnCollisionEnter2D(Collision2D other)
     {
         if (HP < 1) return;
         switch (UnityEngine.Random.Range(0, 3))

@@ -463,10 +463,10 @@ public class MyCtrl : MonoBehaviour {
 			playerPosX = -1f ;
 		}
 
-		// flagRight stays false, so WeaponNomal multiplies by +1 and direction comes from SPEED:
+		// flagRight stays false, so WeaponNigiri multiplies by +1 and direction comes from SPEED:
 		// +1.7 right, -1.7 left.
 		GameObject prefab = Instantiate (nigiriPrefab, transform.position + new Vector3(0.5f * playerPosX ,0.5f ,0) , transform.rotation);
-		WeaponNomal script = prefab.GetComponent<WeaponNomal>();
+		WeaponNigiri script = prefab.GetComponent<WeaponNigiri>();
 		script.SPEED = 1.7f * playerPosX;
 		script.Angle = 3f;
 	}
