@@ -59,7 +59,8 @@ static void Report() {
 		GameObject player = GameObject.Find(name);
 		if (player) {
 			MyCtrl ctrl = player.GetComponent<MyCtrl>();
-			line += " " + name + " life " + ctrl.MyLife + " gauge " + (int)ctrl.HeGauge;
+			Vector3 at = player.transform.position;
+			line += " " + name + " life " + ctrl.MyLife + " gauge " + (int)ctrl.HeGauge + " at " + at.x.ToString("0.0") + "," + at.y.ToString("0.0");
 		}
 	}
 	Console.WriteLine(line + " kills " + MainGameCtrl.KillEnemyCnt + " boss " + MainGameCtrl.KillBossCnt + " combo " + MainGameCtrl.ComboCnt + " foes " + MainGameCtrl.EmenyCnt);
