@@ -149,7 +149,7 @@ public static class Scenes {
 
 	static void Hud(GameObject player, float x, GameObject camera) {
 		for (int i = 1; i <= MainGameCtrl.Max_Life; i++) {
-			GameObject icon = Make("HP", x + 0.5f * i, 4);
+			GameObject icon = Make(player.name + "HP" + i, x + 0.5f * i, 4);
 			icon.transform.parent = camera.transform;
 			icon.AddComponent<SpriteRenderer>();
 			HP hp = icon.AddComponent<HP>();
@@ -158,7 +158,7 @@ public static class Scenes {
 			hp.FullHP = new Sprite("hp_full");
 			hp.EmptyHP = new Sprite("hp_empty");
 		}
-		GameObject bar = Make("Houhi", x + 0.5f, 3.5f);
+		GameObject bar = Make(player.name + "Houhi", x + 0.5f, 3.5f);
 		bar.transform.parent = camera.transform;
 		bar.AddComponent<SpriteRenderer>();
 		Houhi houhi = bar.AddComponent<Houhi>();
@@ -257,7 +257,7 @@ public static class Scenes {
 		number.AddComponent<SendNum>();
 		Sprite[] sprites = Sprites("number", 10);
 		for (int i = 1; i <= count; i++) {
-			GameObject digit = Make("Digit" + i, number.transform.position.x - 0.3f * i, number.transform.position.y);
+			GameObject digit = Make(number.name + "Digit" + i, number.transform.position.x - 0.3f * i, number.transform.position.y);
 			digit.transform.parent = number.transform;
 			digit.AddComponent<SpriteRenderer>();
 			SuujiUI suuji = digit.AddComponent<SuujiUI>();

@@ -1,7 +1,10 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -11,10 +14,14 @@ using Xunit;
 /// </summary>
 public abstract class Play : IDisposable {
 
+	protected static GameObject[] Foes;
+	static readonly (FieldInfo, object)[] FirstState = typeof(MainGameCtrl).GetFields(BindingFlags.Public | BindingFlags.Static)
+		.Where(f => !f.IsLiteral).Select(f => (f, f.GetValue(null))).ToArray();
+
 	protected Play() {
-		typeof(MainGameCtrl).TypeInitializer.Invoke(null, null);
-		Input.buttons.Clear();
-		Input.axes.Clear();
+		foreach ((FieldInfo field, object value) in FirstState) {
+			field.SetValue(null, value);
+		}
 		Time.timeScale = 1;
 		Application.isPlaying = true;
 		UnityEngine.Random.InitState(1);
@@ -30,8 +37,37 @@ public abstract class Play : IDisposable {
 	/// </summary>
 	protected static void Load(string scene) {
 		Scenes.Load(scene);
-		Engine.Frame();
+		Run(0.02f);
 	}
+
+	protected static string Scene { get { return SceneManager.GetActiveScene().name; } }
+
+	/// <summary>
+	/// Stage1 with both players in, as LoadMain2P leaves them, after its 1 s start; quiet takes out
+	/// the spawners and the boss.
+	/// </summary>
+	protected static void Stage(int lives1 = 4, int lives2 = 4, bool quiet = true) {
+		MainGameCtrl.Player1_Life = lives1;
+		MainGameCtrl.Player2_Life = lives2;
+		MainGameCtrl.Player1_HeSpeed = MainGameCtrl.Player2_HeSpeed = MainGameCtrl.DefHeSpeed;
+		MainGameCtrl.Player1_HePower = MainGameCtrl.Player2_HePower = MainGameCtrl.DefHePower;
+		Load("Stage1");
+		Foes = Find("CallEnemy").GetComponent<CallEnemy>().EnemyPrefab;
+		for (GameObject o; quiet && (o = Find("CallEnemy") ?? Find("EnemyBoss1")) != null; o.name = "") {
+			UnityEngine.Object.Destroy(o);
+		}
+		Run(1);
+	}
+
+	protected static GameObject Put(GameObject template, float x, float y) {
+		return UnityEngine.Object.Instantiate(template, new Vector3(x, y, 0), Quaternion.identity);
+	}
+
+	protected static GameObject Spawn<T>(float x, float y = -3.65f) {
+		return Put(Foes.First(f => f.GetComponent<T>() != null), x, y);
+	}
+
+	protected static GameObject MeteorPrefab { get { return Foes[0].GetComponent<EnemyMaster>().MeteorPrefab; } }
 
 	/// <summary>
 	/// Runs frames for the given seconds with these buttons held (Axis=value for an axis).
@@ -42,7 +78,7 @@ public abstract class Play : IDisposable {
 		foreach (string h in held) {
 			string[] axis = h.Split('=');
 			if (axis.Length == 2) {
-				Input.axes[axis[0]] = float.Parse(axis[1]);
+				Input.axes[axis[0]] = float.Parse(axis[1], CultureInfo.InvariantCulture);
 			} else {
 				Input.buttons.Add(h);
 			}
@@ -58,5 +94,13 @@ public abstract class Play : IDisposable {
 
 	protected static T Get<T>(string name) {
 		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	protected static MyCtrl P(int no) {
+		return Get<MyCtrl>("Player" + no);
+	}
+
+	protected static Vector2 Velocity(GameObject o) {
+		return o.GetComponent<Rigidbody2D>().velocity;
 	}
 }

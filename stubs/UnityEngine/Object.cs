@@ -31,13 +31,14 @@ namespace UnityEngine {
 		/// </summary>
 		public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) {
 			GameObject copy = Copy(original);
+			copy.name += "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			return copy;
 		}
 
 		static GameObject Copy(GameObject original) {
-			GameObject copy = new GameObject(original.name + "(Clone)") { tag = original.tag, layer = original.layer };
+			GameObject copy = new GameObject(original.name) { tag = original.tag, layer = original.layer };
 			copy.transform.position = original.transform.position;
 			copy.transform.localScale = original.transform.localScale;
 			foreach (Component c in original.components) {
