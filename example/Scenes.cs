@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -92,18 +93,18 @@ public static class Scenes {
 
 		GameObject meteor = Meteor();
 		GameObject[] foes = {
-			Foe<EnemyZako00>("run_z00", meteor, e => e.AtcPrefab = EnemyShot("Atc")),
-			Foe<EnemyZako1>("run_z0", meteor, e => e.AtcPrefab = EnemyShot("Atc")),
-			Foe<EnemyZako2>("run_z2", meteor, e => e.AtcPrefab = EnemyShot("Atc")),
-			Foe<EnemyZako3>("run_z3", meteor, e => { e.AtcPrefab = EnemyShot("Wide"); e.AtcPrefab2 = EnemyShot("Fire"); }),
-			Foe<EnemyZakoMiko>("run_Miko", meteor, e => { e.AtcPrefab = EnemyShot("Atc"); e.AtcPrefab2 = EnemyShot("Majic"); }),
+			Foe(typeof(EnemyZako00), "run_z00", meteor),
+			Foe(typeof(EnemyZako1), "run_z0", meteor),
+			Foe(typeof(EnemyZako2), "run_z2", meteor),
+			Foe(typeof(EnemyZako3), "run_z3", meteor),
+			Foe(typeof(EnemyZakoMiko), "run_Miko", meteor),
 		};
 		for (int i = 0; i < 8; i++) {
 			CallEnemy call = Make("CallEnemy", -5 + 10 * (i % 2), 3).AddComponent<CallEnemy>();
 			call.EnemyPrefab = foes;
 			call.timeLife = 2.5f * (i + 1);
 		}
-		Boss<EnemyBoss1>("run_Boss1", 4, 2, b => b.AtcPrefab = EnemyShot("Atc"));
+		Boss(typeof(EnemyBoss1), "run_Boss1", 4, 2);
 
 		GameObject gamesObj = Make("Games");
 		gamesObj.AddComponent<AudioSource>();
@@ -170,39 +171,45 @@ public static class Scenes {
 	/// <summary>
 	/// A foot soldier's template: it starts in its run state.
 	/// </summary>
-	public static GameObject Foe<T>(string run, GameObject meteor, Action<T> arm) where T : EnemyMaster, new() {
-		GameObject foe = Fighter(Make(typeof(T).Name, prefab: true, tag: "Enemy", layer: EnemyLayer), run, 0.35f);
-		T enemy = foe.AddComponent<T>();
+	public static GameObject Foe(Type type, string run, GameObject meteor) {
+		GameObject foe = Fighter(Make(type.Name, prefab: true, tag: "Enemy", layer: EnemyLayer), run);
+		EnemyMaster enemy = (EnemyMaster)Arm(foe.AddComponent(type));
 		enemy.groundLayer = 1 << GroundLayer;
 		enemy.WallLayer = 1 << WallLayer;
 		enemy.PlayerLayer = 1 << PlayerLayer;
 		enemy.EnemyLayer = 1 << EnemyLayer;
 		enemy.piyoObj = Effect("Piyo", 0.3f);
 		enemy.MeteorPrefab = meteor;
-		enemy.SE = Clips(typeof(T).Name, 3);
-		arm(enemy);
+		enemy.SE = Clips(type.Name, 3);
 		return foe;
 	}
 
 	/// <summary>
 	/// A boss in the running scene, in its run state.
 	/// </summary>
-	public static GameObject Boss<T>(string run, float x, float y, Action<T> arm) where T : BossMaster, new() {
-		GameObject boss = Fighter(Make(typeof(T).Name, x, y, tag: "EnemyBoss", layer: EnemyLayer), run, 0.7f);
-		T master = boss.AddComponent<T>();
+	public static GameObject Boss(Type type, string run, float x, float y) {
+		GameObject boss = Fighter(Make(type.Name, x, y, tag: "EnemyBoss", layer: EnemyLayer), run);
+		BossMaster master = (BossMaster)Arm(boss.AddComponent(type));
 		master.HP = 100;
 		master.groundLayer = 1 << GroundLayer;
 		master.WallLayer = 1 << WallLayer;
 		master.PlayerLayer = 1 << PlayerLayer;
-		master.SE = Clips(typeof(T).Name, 5);
-		arm(master);
+		master.SE = Clips(type.Name, 5);
 		return boss;
 	}
 
+	// Each attack template (AtcPrefab, AtcPrefab2, ...) gets a shot of its own.
+	static Component Arm(Component fighter) {
+		foreach (FieldInfo field in fighter.GetType().GetFields().Where(f => f.Name.StartsWith("AtcPrefab"))) {
+			field.SetValue(fighter, EnemyShot(field.Name));
+		}
+		return fighter;
+	}
+
 	// A body whose circle turns trigger when it is down or jumping, on feet that stay solid.
-	static GameObject Fighter(GameObject fighter, string run, float radius) {
-		Body(fighter, radius, false, 1);
-		fighter.AddComponent<BoxCollider2D>().size = new Vector2(radius, radius * 2);
+	static GameObject Fighter(GameObject fighter, string run) {
+		Body(fighter, 0.35f, false, 1);
+		fighter.AddComponent<BoxCollider2D>().size = new Vector2(0.35f, 0.7f);
 		fighter.AddComponent<Animator>().Play("Base Layer." + run);
 		fighter.AddComponent<AudioSource>();
 		return fighter;

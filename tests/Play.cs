@@ -100,6 +100,34 @@ public abstract class Play : IDisposable {
 		return Get<MyCtrl>("Player" + no);
 	}
 
+	/// <summary>
+	/// Calls the attack events by name, as the animation would, and gives each new shot's velocity
+	/// as "x,y", to a tenth.
+	/// </summary>
+	protected static string Fire(GameObject fighter, string events) {
+		GameObject[] before = GameObject.FindGameObjectsWithTag("Enemy_AT");
+		foreach (string e in events.Split(' ')) {
+			fighter.SendMessage(e);
+		}
+		return string.Join(" ", GameObject.FindGameObjectsWithTag("Enemy_AT").Except(before).Select(Velocity)
+			.Select(v => string.Format(CultureInfo.InvariantCulture, "{0},{1}", Math.Round(v.x, 1) + 0, Math.Round(v.y, 1) + 0)));
+	}
+
+	/// <summary>
+	/// Whether the fighter turns, jumps or drops within the frames given.
+	/// </summary>
+	protected static bool Reacts(GameObject fighter, int frames) {
+		Func<string> state = () => fighter.transform.localScale.x + " " + fighter.transform.position.y + " " + fighter.GetComponent<CircleCollider2D>().isTrigger;
+		string before = state();
+		for (int i = 0; i < frames; i++) {
+			Run(0.02f);
+			if (state() != before) {
+				return true;
+			}
+		}
+		return false;
+	}
+
 	protected static Vector2 Velocity(GameObject o) {
 		return o.GetComponent<Rigidbody2D>().velocity;
 	}

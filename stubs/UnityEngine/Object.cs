@@ -81,7 +81,12 @@ namespace UnityEngine {
 		}
 
 		public T AddComponent<T>() where T : Component, new() {
-			T c = new T { gameObject = this };
+			return (T)AddComponent(typeof(T));
+		}
+
+		public Component AddComponent(Type componentType) {
+			Component c = (Component)Activator.CreateInstance(componentType);
+			c.gameObject = this;
 			components.Add(c);
 			return c;
 		}
