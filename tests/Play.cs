@@ -28,7 +28,10 @@ public abstract class Play : IDisposable {
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
 	}
 
+	// The test's scene runs its last frame with nothing held, before its records file goes.
 	public void Dispose() {
+		Run(0);
+		Scenes.Load("");
 		File.Delete(PlayerPrefs.path);
 	}
 

@@ -58,13 +58,15 @@ public class PlayerTests : Play {
 	[Fact]
 	public void APartGaugeShotLivesGaugeOver150AndNoShotBelowTheMode() {
 		Stage();
+		P(1).HeSpeed = 50;
 		Run(0.02f, "Fire_Player1");
 		Run(0.3f, "Key_RightLeft_Player1=-1");
-		Run(1.7f);
+		Run(0.7f);
+		Assert.Equal(50, P(1).HeGauge, 3);
 		Run(0.02f, "Fire_Player1");
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Tama"));
-		Run(0.5f);
-		float gauge = P(1).HeGauge + 0.6f;
+		Run(0.4f);
+		float gauge = P(1).HeGauge + 1;
 		Run(0.02f, "Fire_Player1");
 		GameObject shot = GameObject.FindWithTag("Tama");
 		Run(0.02f);
@@ -94,7 +96,7 @@ public class PlayerTests : Play {
 		Assert.Equal("player4", P(1).GetComponent<AudioSource>().lastPlayed.name);
 		Run(0.5f, "Key_RightLeft_Player1=1");
 		Assert.Equal(-2, P(1).transform.position.x, 2);
-		Assert.True(anim.GetBool("NigiriF"));
+		Assert.True(anim.GetBool("NigiriF") && !anim.GetBool("KeyRun"));
 		Find("Player1").SendMessage("NigiriKeyOFF");
 		Run(0.02f);
 		Assert.Equal((1.7f, 3f), (Velocity(Find("Nigiri(Clone)")).x, Velocity(Find("Nigiri(Clone)")).y));
