@@ -128,7 +128,7 @@ namespace UnityEngine {
 			return gameObject.GetComponent<T>();
 		}
 
-		internal virtual Component CopyTo(GameObject owner) {
+		internal Component CopyTo(GameObject owner) {
 			Component c = (Component)MemberwiseClone();
 			c.gameObject = owner;
 			return c;
