@@ -1,5 +1,5 @@
 using System;
-using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -28,16 +28,7 @@ while (Application.isPlaying && (line = Console.ReadLine()) != null) {
 	if (words.Length == 0 || !int.TryParse(words[0], out int count)) {
 		continue;
 	}
-	Input.buttons.Clear();
-	Input.axes.Clear();
-	for (int i = 1; i < words.Length; i++) {
-		string[] axis = words[i].Split('=');
-		if (axis.Length == 2) {
-			Input.axes[axis[0]] = float.Parse(axis[1], CultureInfo.InvariantCulture);
-		} else {
-			Input.buttons.Add(words[i]);
-		}
-	}
+	Scenes.Hold(words.Skip(1));
 	for (int i = 0; i < count && Application.isPlaying; i++) {
 		Step();
 	}

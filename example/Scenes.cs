@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -23,6 +25,22 @@ public static class Scenes {
 		SceneManager.sceneLoaded = Build;
 		SceneManager.LoadScene(sceneName);
 		Engine.Frame();
+	}
+
+	/// <summary>
+	/// Holds these buttons, and Axis=value axes, from the next frame on; nothing else is held.
+	/// </summary>
+	public static void Hold(IEnumerable<string> held) {
+		Input.buttons.Clear();
+		Input.axes.Clear();
+		foreach (string name in held) {
+			string[] axis = name.Split('=');
+			if (axis.Length == 2) {
+				Input.axes[axis[0]] = float.Parse(axis[1], CultureInfo.InvariantCulture);
+			} else {
+				Input.buttons.Add(name);
+			}
+		}
 	}
 
 	static void Build(Scene scene) {

@@ -76,16 +76,7 @@ public abstract class Play : IDisposable {
 	/// Runs frames for the given seconds with these buttons held (Axis=value for an axis).
 	/// </summary>
 	protected static void Run(float seconds, params string[] held) {
-		Input.buttons.Clear();
-		Input.axes.Clear();
-		foreach (string h in held) {
-			string[] axis = h.Split('=');
-			if (axis.Length == 2) {
-				Input.axes[axis[0]] = float.Parse(axis[1], CultureInfo.InvariantCulture);
-			} else {
-				Input.buttons.Add(h);
-			}
-		}
+		Scenes.Hold(held);
 		for (int i = 0; i < Math.Round(seconds / 0.02f); i++) {
 			Engine.Frame();
 		}
