@@ -25,14 +25,18 @@ namespace UnityEngine {
 	public class Renderer : Component {
 		public bool enabled = true;
 		internal bool seen;
+		// Looked up again once its scene is gone.
+		static Camera camera;
 
 		/// <summary>
 		/// Enabled and inside the view of the camera on "Main Camera".
 		/// </summary>
 		public bool isVisible {
 			get {
-				GameObject main = GameObject.Find("Main Camera");
-				Camera camera = main ? main.GetComponent<Camera>() : null;
+				if (!camera) {
+					GameObject main = GameObject.Find("Main Camera");
+					camera = main ? main.GetComponent<Camera>() : null;
+				}
 				if (!enabled || !camera) {
 					return false;
 				}
