@@ -142,18 +142,24 @@ public class PlayerTests : Play {
 		Run(0.02f, "GameStart_Player1");
 		Assert.Equal(0, P(1).MyLife);
 		MainGameCtrl.Credit = 2;
-		Run(0.02f);
+		Run(9);
 		Run(0.02f, "GameStart_Player1");
 		Assert.Equal((3, 1), (P(1).MyLife, MainGameCtrl.Credit));
 		Assert.Equal(2, P(1).transform.position.x);
 		Assert.Equal(-1.65f, P(1).transform.position.y, 4);
+		Run(0.5f, "Key_RightLeft_Player1=1");
+		Assert.Equal(4.4f, P(1).transform.position.x, 2);
+		Assert.Equal(-1.65f, P(1).transform.position.y, 2);
 	}
 
 	[Fact]
 	public void APlayerRejoiningAloneStartsAtTheOrigin() {
 		Stage(lives1: 4, lives2: 0);
 		P(1).MyLife = 0;
+		Run(8);
 		Run(0.02f, "GameStart_Player2");
 		Assert.Equal((3, 0f, 0f), (P(2).MyLife, P(2).transform.position.x, P(2).transform.position.y));
+		Run(0.5f);
+		Assert.Equal(-3.65f, P(2).transform.position.y, 2);
 	}
 }

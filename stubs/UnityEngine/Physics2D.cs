@@ -9,6 +9,7 @@ namespace UnityEngine {
 	public class Rigidbody2D : Component {
 		public Vector2 velocity;
 		public float gravityScale = 1f;
+		const float MaxMove = 2f;
 		Vector2 force;
 
 		/// <summary>
@@ -22,6 +23,11 @@ namespace UnityEngine {
 			velocity += force * dt;
 			force = Vector2.zero;
 			velocity.y -= 9.81f * gravityScale * dt;
+			// A body moves at most MaxMove in a step; a faster one is slowed to that.
+			float move = (float)Math.Sqrt(velocity.x * velocity.x + velocity.y * velocity.y) * dt;
+			if (move > MaxMove) {
+				velocity = velocity * (MaxMove / move);
+			}
 			transform.position += (Vector3)(velocity * dt);
 		}
 	}
@@ -104,12 +110,14 @@ namespace UnityEngine {
 				.Select(c => (c, body: c.GetComponent<Rigidbody2D>())).ToList();
 			var ground = colliders.Where(x => x.body == null && !x.c.isTrigger).Select(x => x.c).ToList();
 			foreach (Rigidbody2D body in live.SelectMany(o => o.components.OfType<Rigidbody2D>())) {
+				Vector2 from = body.transform.position;
 				body.Step(Time.deltaTime);
 				foreach (Collider2D c in body.gameObject.components.OfType<Collider2D>().Where(c => !c.isTrigger)) {
-					// A body whose centre is in the upper half of what it sinks into is set on top.
-					foreach (Collider2D g in ground.Where(g => body.velocity.y <= 0 && Overlap(c, g) && c.center.y >= g.center.y)) {
+					// A body whose centre is in the upper half of what it sinks into, or that went down
+					// past its top in this step, is set on top.
+					foreach (Collider2D g in ground.Where(g => body.velocity.y <= 0 && (Overlap(c, g) && c.center.y >= g.center.y || Passes(c, g, from)))) {
 						Vector3 p = body.transform.position;
-						body.transform.position = new Vector3(p.x, g.center.y + g.half.y + g.radius2 + c.half.y + c.radius2, p.z);
+						body.transform.position = new Vector3(p.x, OnTop(c, g), p.z);
 						body.velocity.y = 0;
 					}
 				}
@@ -146,6 +154,17 @@ namespace UnityEngine {
 				}
 			}
 			touching = new HashSet<(GameObject, GameObject)>(now.Keys);
+		}
+
+		// The height of c's centre when it stands on g.
+		static float OnTop(Collider2D c, Collider2D g) {
+			return g.center.y + g.half.y + g.radius2 + c.half.y + c.radius2;
+		}
+
+		// Whether c, whose body stood at from before this step, went down past g's top.
+		static bool Passes(Collider2D c, Collider2D g, Vector2 from) {
+			float top = OnTop(c, g);
+			return from.y >= top - Slop && c.center.y < top && Math.Abs(c.center.x - g.center.x) <= g.half.x + g.radius2 + c.half.x + c.radius2;
 		}
 
 		static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
