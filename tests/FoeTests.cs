@@ -62,6 +62,21 @@ public class FoeTests : Play {
 	}
 
 	[Fact]
+	public void AFoeDownedWhileWalkingLiesWhereItFell() {
+		Stage();
+		GameObject foe = Spawn<EnemyZako1>(3);
+		Run(0.5f);
+		Assert.Equal(2, Velocity(foe).x);
+		float fell = foe.transform.position.x;
+		foe.GetComponent<EnemyMaster>().HP = 0;
+		Run(1);
+		float lies = foe.transform.position.x;
+		Assert.InRange(lies, fell, fell + 1);
+		Run(8.5f);
+		Assert.Equal(lies, foe.transform.position.x);
+	}
+
+	[Fact]
 	public void KickingADownedFoeMakesAMeteorAndScores() {
 		Stage();
 		MainGameCtrl.ComboCnt = 2;

@@ -102,6 +102,11 @@ public class PlayerTests : Play {
 		Assert.Equal((1.7f, 3f), (Velocity(Find("Nigiri(Clone)")).x, Velocity(Find("Nigiri(Clone)")).y));
 		Run(0.5f, "Key_RightLeft_Player1=1");
 		Assert.True(P(1).transform.position.x > -1);
+		Run(0.02f, "Nigiri_Player1", "Key_RightLeft_Player1=1");
+		Run(1, "Key_RightLeft_Player1=1");
+		float x = P(1).transform.position.x;
+		Run(0.2f, "Key_RightLeft_Player1=1");
+		Assert.Equal(x, P(1).transform.position.x);
 	}
 
 	[Fact]

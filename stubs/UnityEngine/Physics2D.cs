@@ -7,10 +7,19 @@ using System.Linq;
 namespace UnityEngine {
 
 	public class Rigidbody2D : Component {
-		public Vector2 velocity;
 		public float gravityScale = 1f;
 		const float MaxMove = 2f;
+		// The friction of the solid a body rests on.
+		const float Friction = 0.4f;
+		Vector2 speed;
 		Vector2 force;
+		// Whether a script has set the velocity since the last physics step.
+		bool driven;
+
+		public Vector2 velocity {
+			get { return speed; }
+			set { speed = value; driven = true; }
+		}
 
 		/// <summary>
 		/// Adds force x step / mass (1) to the velocity at the next physics step.
@@ -20,15 +29,29 @@ namespace UnityEngine {
 		}
 
 		internal void Step(float dt) {
-			velocity += force * dt;
+			speed += force * dt;
 			force = Vector2.zero;
-			velocity.y -= 9.81f * gravityScale * dt;
+			speed.y -= 9.81f * gravityScale * dt;
 			// A body moves at most MaxMove in a step; a faster one is slowed to that.
-			float move = (float)Math.Sqrt(velocity.x * velocity.x + velocity.y * velocity.y) * dt;
+			float move = (float)Math.Sqrt(speed.x * speed.x + speed.y * speed.y) * dt;
 			if (move > MaxMove) {
-				velocity = velocity * (MaxMove / move);
+				speed = speed * (MaxMove / move);
 			}
-			transform.position += (Vector3)(velocity * dt);
+			transform.position += (Vector3)(speed * dt);
+		}
+
+		/// <summary>
+		/// Ends the step: a body resting on a solid stops falling and, unless a script has set its
+		/// velocity since the last step, loses sideways speed to friction.
+		/// </summary>
+		internal void EndStep(bool resting, float dt) {
+			if (resting) {
+				speed.y = 0;
+				if (!driven) {
+					speed.x = Math.Sign(speed.x) * Math.Max(Math.Abs(speed.x) - Friction * 9.81f * gravityScale * dt, 0);
+				}
+			}
+			driven = false;
 		}
 	}
 
@@ -111,6 +134,7 @@ namespace UnityEngine {
 			var ground = colliders.Where(x => x.body == null && !x.c.isTrigger).Select(x => x.c).ToList();
 			foreach (Rigidbody2D body in live.SelectMany(o => o.components.OfType<Rigidbody2D>())) {
 				Vector2 from = body.transform.position;
+				bool resting = false;
 				body.Step(Time.deltaTime);
 				foreach (Collider2D c in body.gameObject.components.OfType<Collider2D>().Where(c => !c.isTrigger)) {
 					// A body whose centre is in the upper half of what it sinks into, or that went down
@@ -118,9 +142,10 @@ namespace UnityEngine {
 					foreach (Collider2D g in ground.Where(g => body.velocity.y <= 0 && (Overlap(c, g) && c.center.y >= g.center.y || Passes(c, g, from)))) {
 						Vector3 p = body.transform.position;
 						body.transform.position = new Vector3(p.x, OnTop(c, g), p.z);
-						body.velocity.y = 0;
+						resting = true;
 					}
 				}
+				body.EndStep(resting, Time.deltaTime);
 			}
 			var now = new Dictionary<(GameObject, GameObject), (Collider2D, Collider2D)>();
 			for (int i = 0; i < colliders.Count; i++) {
