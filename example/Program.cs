@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 // The host's part on the engine's stand-in: starts at GameTitle, then reads one line at a time.
 // "N [Button ...] [Axis=value ...]" holds those for N frames; "send Object Method" calls the method
@@ -54,5 +55,7 @@ static void Report() {
 			line += " " + name + " life " + ctrl.MyLife + " gauge " + (int)ctrl.HeGauge + " at " + at.x.ToString("0.0") + "," + at.y.ToString("0.0");
 		}
 	}
-	Console.WriteLine(line + " kills " + MainGameCtrl.KillEnemyCnt + " boss " + MainGameCtrl.KillBossCnt + " combo " + MainGameCtrl.ComboCnt + " foes " + MainGameCtrl.EmenyCnt);
+	// The words on the screen: the UI Text of the title (Record) or of the stage (ScoreText).
+	string texts = string.Concat(new[] { "Record", "ScoreText" }.Select(GameObject.Find).Where(o => o).Select(o => " text " + o.GetComponent<Text>().text));
+	Console.WriteLine(line + " kills " + MainGameCtrl.KillEnemyCnt + " boss " + MainGameCtrl.KillBossCnt + " combo " + MainGameCtrl.ComboCnt + " foes " + MainGameCtrl.EmenyCnt + texts);
 }
