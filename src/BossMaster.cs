@@ -69,10 +69,11 @@ public class BossMaster : MonoBehaviour {
 	}
 
 	public void Update () {
-		// Runs every frame while HP is below 1, so KillBossCnt rises once per frame of the fade,
-		// not once per boss.
+		// Runs every frame while HP is below 1; the kill is counted on the fade's first frame only.
 		if(HP < 1){
-			MainGameCtrl.KillBossCnt ++;
+			if(currentRemainTime == fadeTime){
+				MainGameCtrl.KillBossCnt ++;
+			}
 			Toumei ();
 		}
 		TimeCnt += Time.deltaTime;

@@ -223,9 +223,6 @@ public class EnemyBOmake1 : BossMaster {
 			dir.x = Mathf.Cos(Mathf.Deg2Rad * a) * 10;
 			dir.y = Mathf.Sin(Mathf.Deg2Rad * a) * 10;
 			
-			// The boss's own velocity is set each time as well, so it ends moving along the last
-			// direction, 324°.
-			GetComponent<Rigidbody2D>().velocity = dir;
 			float x = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
 			x*=0.7f;
 			GameObject EnemyAtack = Instantiate(AtcPrefab4,transform.position + new Vector3(x, 1f, 0), Quaternion.identity) as GameObject;

@@ -29,8 +29,9 @@ public class EnemyBoss1 : BossMaster {
         transform.localScale = new Vector2(2.5f * -flagMuki, 2.5f);
         flagAtack = seached;
         if (HP < 1) flagAtack = false;
-        // Speed is reset every frame, so slowing down for an attack lasts only that frame.
-        Speed = flagMuki * 2.8f;
+        // Speed is reset every frame while no player is seen, so the slowdown for Atack lasts while
+        // it fires.
+        if (!flagAtack) Speed = flagMuki * 2.8f;
         GetComponent<Animator>().SetBool("grounded", grounded);
         GetComponent<Animator>().SetInteger("HP", HP);
         // The attack flag is cleared at once, but set only on the shot timer below.

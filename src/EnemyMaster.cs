@@ -32,6 +32,7 @@ public class EnemyMaster : MonoBehaviour
   private float TimeCnt;
   private float TimePiyoCnt;
   private float TimeReCnt;
+  private bool flagKicked;
   /// <summary>
   /// Stuck check interval in seconds: a living foe that has not moved at all over 3 s is removed.
   /// </summary>
@@ -142,10 +143,11 @@ public class EnemyMaster : MonoBehaviour
     if (other.GetComponent<Collider2D>().gameObject.tag == "Player" ||
        other.GetComponent<Collider2D>().gameObject.tag == "Meteor")
     {
-      // Only a downed foe turns into a meteor; it is aimed using the position of whatever touched
-      // it.
-      if (this.HP < 1)
+      // Only a downed foe turns into a meteor, once even when two touch it in one step; it is aimed
+      // using the position of whatever touched it.
+      if (this.HP < 1 && !flagKicked)
       {
+        flagKicked = true;
         GameObject meteor = Instantiate(MeteorPrefab, transform.position, transform.rotation);
         scMeteor scm = meteor.GetComponent<scMeteor>();
 

@@ -50,8 +50,12 @@ public class EnemyZako2 : EnemyMaster
     {
       this.flagAtack = false;
     }
-    // Walk speed is reset every frame; the shot logic below may slow it to 0.1 while firing.
-    Speed = flagMuki * 2.8f;
+    // Walk speed is reset every frame while no player is seen; the shot logic below slows it to
+    // 0.1 while firing.
+    if (this.flagAtack == false)
+    {
+      Speed = flagMuki * 2.8f;
+    }
 
 
     GetComponent<Animator>().SetBool("grounded", grounded);

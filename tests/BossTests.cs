@@ -29,7 +29,7 @@ public class BossTests : Play {
 		Assert.True(boss.GetComponent<Animator>().GetBool(trigger));
 		boss.GetComponent<Animator>().Play("Base Layer.Idle");
 		Run(0.04f);
-		Assert.Equal(run == "" ? walk : 0, Math.Abs(Velocity(boss).x));
+		Assert.Equal(run == "" ? 0.1f : 0, Math.Abs(Velocity(boss).x));
 	}
 
 	[Theory]
@@ -69,7 +69,7 @@ public class BossTests : Play {
 		boss.GetComponent<BossMaster>().HP = 0;
 		Run(1);
 		Assert.InRange(boss.GetComponent<SpriteRenderer>().color.a, 0.45f, 0.55f);
-		Assert.True(MainGameCtrl.KillBossCnt > 0);
+		Assert.Equal(1, MainGameCtrl.KillBossCnt);
 		Assert.Equal(0, MainGameCtrl.GameScore);
 		Run(1.1f);
 		Assert.True(boss == null);

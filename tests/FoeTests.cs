@@ -92,15 +92,23 @@ public class FoeTests : Play {
 		Run(0.1f);
 		Assert.True(next == null);
 		Assert.Equal(2, MainGameCtrl.KillEnemyCnt);
+		GameObject both = Spawn<EnemyZako00>(-5);
+		Run(0.04f);
+		both.GetComponent<EnemyMaster>().HP = 0;
+		Run(0.04f);
+		int meteors = GameObject.FindGameObjectsWithTag("Meteor").Length;
+		P(1).transform.position = P(2).transform.position = both.transform.position;
+		Run(0.02f);
+		Assert.Equal((3, meteors + 1), (MainGameCtrl.KillEnemyCnt, GameObject.FindGameObjectsWithTag("Meteor").Length));
 	}
 
 	[Theory]
-	[InlineData(typeof(EnemyZako00), 1, 10, 0f, false, null, "", "")]
-	[InlineData(typeof(EnemyZako1), 1, 10, 2f, true, "Atack", "NomalAtack", "0,0")]
-	[InlineData(typeof(EnemyZako2), 2, 20, 2.8f, false, "Atack", "ShotFront ShotUp ShotDown", "5,0 5,-3 5,3")]
-	[InlineData(typeof(EnemyZako3), 2, 30, 2.8f, true, "Atack2", "MajicWide MajicFire", "0,0 6,r 6,r")]
-	[InlineData(typeof(EnemyZakoMiko), 2, 30, 2.8f, true, "Atack", "Atack3 Atack", "5,0 14,-1")]
-	public void FootSoldiersWalkAimAndFire(Type type, int hp, int point, float walk, bool runState, string trigger, string events, string shots) {
+	[InlineData(typeof(EnemyZako00), 1, 10, 0f, 0f, null, "", "")]
+	[InlineData(typeof(EnemyZako1), 1, 10, 2f, 0f, "Atack", "NomalAtack", "0,0")]
+	[InlineData(typeof(EnemyZako2), 2, 20, 2.8f, 0.1f, "Atack", "ShotFront ShotUp ShotDown", "5,0 5,-3 5,3")]
+	[InlineData(typeof(EnemyZako3), 2, 30, 2.8f, 0f, "Atack2", "MajicWide MajicFire", "0,0 6,r 6,r")]
+	[InlineData(typeof(EnemyZakoMiko), 2, 30, 2.8f, 0f, "Atack", "Atack3 Atack", "5,0 14,-1")]
+	public void FootSoldiersWalkAimAndFire(Type type, int hp, int point, float walk, float firing, string trigger, string events, string shots) {
 		Stage();
 		P(2).transform.position = new Vector3(5.5f, -3.65f, 0);
 		GameObject foe = Put(Foes.First(f => f.name == type.Name), -0.5f, -3.65f);
@@ -113,7 +121,7 @@ public class FoeTests : Play {
 		Assert.True(trigger == null || foe.GetComponent<Animator>().GetBool(trigger));
 		foe.GetComponent<Animator>().Play("Base Layer.Idle");
 		Run(0.04f);
-		Assert.Equal(runState ? 0 : walk, Velocity(foe).x);
+		Assert.Equal(firing, Velocity(foe).x);
 	}
 
 	[Fact]
