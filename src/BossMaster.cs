@@ -53,8 +53,8 @@ public class BossMaster : MonoBehaviour {
 	/// the old target is kept.
 	/// </summary>
 	public void SetTarget(){
-		MyCtrl pm1 = Player1.GetComponent<MyCtrl>() as MyCtrl;
-		MyCtrl pm2 = Player2.GetComponent<MyCtrl>() as MyCtrl;
+		MyCtrl pm1 = Player1.GetComponent<MyCtrl>();
+		MyCtrl pm2 = Player2.GetComponent<MyCtrl>();
 		if(pm1.MyLife > 0 && pm2.MyLife > 0){
 				if(Random.Range(0,2) == 0){
 					targetObj = Player1;

@@ -22,9 +22,9 @@ public class CameraMove : MonoBehaviour
 	
     void Update()
     {
-		MyCtrl s = targetObj.GetComponent<MyCtrl>() as MyCtrl;
+		MyCtrl s = targetObj.GetComponent<MyCtrl>();
 		HP1 = s.MyLife;
-		MyCtrl s2 = targetObj2.GetComponent<MyCtrl>() as MyCtrl;
+		MyCtrl s2 = targetObj2.GetComponent<MyCtrl>();
 		HP2 = s2.MyLife;
 		
 		// 目標の位置

@@ -43,7 +43,7 @@ public class CountDown : MonoBehaviour {
 			Destroy(this.gameObject);
 
 			MainGameCtrl.flagGameOver = true;
-			GameObject GMobj =  (GameObject)Instantiate(gameoverPrefab, new Vector2(0, 0), Quaternion.identity);
+			GameObject GMobj =  Instantiate(gameoverPrefab, new Vector2(0, 0), Quaternion.identity);
 			Destroy (GMobj,8);
 		}
 		// Either player having life again cancels the countdown, and this is checked in the same

@@ -36,12 +36,12 @@ public class Ending : MonoBehaviour {
 			// For a positive clear count sno is 1 to 4, so SerifuNo is 0 to 3.
 			int sno = Mathf.Clamp (MainGameCtrl.GameClearCnt, 0, 4);
 
-			GameObject  serifu =  (GameObject)Instantiate(ObjSerifu, new Vector3(-4.4f, 1, 0), transform.rotation);
+			GameObject  serifu =  Instantiate(ObjSerifu, new Vector3(-4.4f, 1, 0), transform.rotation);
 			Serifu serifuParent = serifu.gameObject.GetComponent<Serifu>(); 
 			serifuParent.SerifuNo = sno-1;
 		}
 
-		GameObject staffObj =  (GameObject)Instantiate(objStaff, new Vector3(0, 0, 0), transform.rotation);
+		GameObject staffObj =  Instantiate(objStaff, new Vector3(0, 0, 0), transform.rotation);
 	}
 
 	// Update is called once per frame

@@ -202,7 +202,7 @@ public class EnemyBMiko : BossMaster {
 		for(int i=0; i<=6; i++){
 			float x = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
 			x*=0.7f;
-			GameObject EnemyAtack = Instantiate(AtcPrefab2,transform.position + new Vector3(x, 1f, 0), Quaternion.identity) as GameObject;
+			GameObject EnemyAtack = Instantiate(AtcPrefab2,transform.position + new Vector3(x, 1f, 0), Quaternion.identity);
 			Rigidbody2D rd = EnemyAtack.GetComponent<Rigidbody2D>();
 			rd.gravityScale = Random.Range(-10,10);
 			rd.velocity = new Vector2 (15f * flagMuki, 1f);
@@ -213,7 +213,7 @@ public class EnemyBMiko : BossMaster {
 		float x = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
 		// The facing offset is set to zero, so the shot spawns straight above the centre.
 		x= 0;
-		GameObject EnemyAtack = Instantiate(AtcPrefab,transform.position + new Vector3(x, 0.5f, 0), Quaternion.identity) as GameObject;
+		GameObject EnemyAtack = Instantiate(AtcPrefab,transform.position + new Vector3(x, 0.5f, 0), Quaternion.identity);
 		Rigidbody2D rd = EnemyAtack.GetComponent<Rigidbody2D>();
 		rd.velocity = new Vector2 (7f * flagMuki, 0);
 	}
@@ -221,7 +221,7 @@ public class EnemyBMiko : BossMaster {
 		audioSource.PlayOneShot(SE[3]);
 		float x = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
 		x*=0.7f;
-		GameObject EnemyAtack = Instantiate(AtcPrefab2,transform.position + new Vector3(x, 1f, 0), Quaternion.identity) as GameObject;
+		GameObject EnemyAtack = Instantiate(AtcPrefab2,transform.position + new Vector3(x, 1f, 0), Quaternion.identity);
 		Rigidbody2D rd = EnemyAtack.GetComponent<Rigidbody2D>();
 		rd.velocity = new Vector2 (18f * flagMuki, -1f);
 	}

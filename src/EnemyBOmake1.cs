@@ -193,10 +193,10 @@ public class EnemyBOmake1 : BossMaster {
 		audioSource.PlayOneShot(SE[1]);
 		float x = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
 		x= 0;
-		GameObject EnemyAtack2 = Instantiate(AtcPrefab2,transform.position + new Vector3(x, 1f, 0), Quaternion.identity) as GameObject;
+		GameObject EnemyAtack2 = Instantiate(AtcPrefab2,transform.position + new Vector3(x, 1f, 0), Quaternion.identity);
 		Rigidbody2D rd = EnemyAtack2.GetComponent<Rigidbody2D>();
 		rd.velocity = new Vector2 (1f * flagMuki, 6f);
-		GameObject EnemyAtack3 = Instantiate(AtcPrefab2,transform.position + new Vector3(x, 1f, 0), Quaternion.identity) as GameObject;
+		GameObject EnemyAtack3 = Instantiate(AtcPrefab2,transform.position + new Vector3(x, 1f, 0), Quaternion.identity);
 		Rigidbody2D rd2 = EnemyAtack3.GetComponent<Rigidbody2D>();
 		rd2.velocity = new Vector2 (1f * flagMuki, -6f);
 	}
@@ -205,7 +205,7 @@ public class EnemyBOmake1 : BossMaster {
 		for(int i=0; i<=3; i++){
 			float x = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
 			x= 0;
-			GameObject EnemyAtack = Instantiate(AtcPrefab,transform.position + new Vector3(x, 1f, 0), Quaternion.identity) as GameObject;
+			GameObject EnemyAtack = Instantiate(AtcPrefab,transform.position + new Vector3(x, 1f, 0), Quaternion.identity);
 			Rigidbody2D rd = EnemyAtack.GetComponent<Rigidbody2D>();
 			rd.gravityScale = Random.Range(-5, 5);
 			rd.velocity = new Vector2 (20f * flagMuki, 0);
@@ -213,7 +213,7 @@ public class EnemyBOmake1 : BossMaster {
 	}
 	public void Atack3(){
 		audioSource.PlayOneShot(SE[3]);
-		GameObject EnemyAtack = Instantiate(AtcPrefab3,transform.position + new Vector3(0, 1f, 0), Quaternion.identity) as GameObject;
+		GameObject EnemyAtack = Instantiate(AtcPrefab3,transform.position + new Vector3(0, 1f, 0), Quaternion.identity);
 	}
 	public void Atack4(){
 		// 360/10 is integer division giving 36, so ten shots at 36° steps, each moving 10 units/s
@@ -225,7 +225,7 @@ public class EnemyBOmake1 : BossMaster {
 			
 			float x = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
 			x*=0.7f;
-			GameObject EnemyAtack = Instantiate(AtcPrefab4,transform.position + new Vector3(x, 1f, 0), Quaternion.identity) as GameObject;
+			GameObject EnemyAtack = Instantiate(AtcPrefab4,transform.position + new Vector3(x, 1f, 0), Quaternion.identity);
 			Rigidbody2D rd = EnemyAtack.GetComponent<Rigidbody2D>();
 			rd.velocity = dir;
 		}

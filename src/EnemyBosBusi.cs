@@ -206,7 +206,7 @@ public class EnemyBosBusi : BossMaster
         // scale -2.5 clamps to 1 and gives 0.7.
         float px = Mathf.Clamp(transform.localScale.x * -1, -1f, 1f);
         px *= 0.7f;
-        GameObject obj = Instantiate(AtcPrefab2, transform.position + new Vector3(px, 1, 0), Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(AtcPrefab2, transform.position + new Vector3(px, 1, 0), Quaternion.identity);
         Rigidbody2D rdtama = obj.GetComponent<Rigidbody2D>();
         rdtama.velocity = new Vector2(15 * flagMuki, -2f);  //状況に応じて変更。
     }
@@ -216,7 +216,7 @@ public class EnemyBosBusi : BossMaster
         float px = Mathf.Clamp(transform.localScale.x * -1, -1f, 1f);
         // The straight shot spawns centred, so the computed offset is overwritten.
         px = 0;
-        GameObject obj = Instantiate(AtcPrefab, transform.position + new Vector3(px, 1, 0), Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(AtcPrefab, transform.position + new Vector3(px, 1, 0), Quaternion.identity);
         Rigidbody2D rdtama = obj.GetComponent<Rigidbody2D>();
         // Gravity scale of -3 to 2 makes each shot drift up, fly level or fall.
         rdtama.gravityScale = UnityEngine.Random.Range(-3, 3);
@@ -230,7 +230,7 @@ public class EnemyBosBusi : BossMaster
         {
             float px = Mathf.Clamp(transform.localScale.x * -1, -1f, 1f);
             px *= 0.7f;
-            GameObject obj = Instantiate(AtcPrefab3, transform.position + new Vector3(px, 1, 0), Quaternion.identity) as GameObject;
+            GameObject obj = Instantiate(AtcPrefab3, transform.position + new Vector3(px, 1, 0), Quaternion.identity);
             Rigidbody2D rdtama = obj.GetComponent<Rigidbody2D>();
             // Integer Range(-15, 15) gives vertical speeds from -15 to 14.
             rdtama.velocity = new Vector2(12 * flagMuki, UnityEngine.Random.Range(-15, 15));  //状況に応じて変更。
@@ -244,7 +244,7 @@ public class EnemyBosBusi : BossMaster
             audioSource.PlayOneShot(SE[3]);
             float px = Mathf.Clamp(transform.localScale.x * -1, -1f, 1f);
             px *= 0.7f;
-            GameObject obj = Instantiate(AtcPrefab4, transform.position + new Vector3(px, 1, 0), Quaternion.identity) as GameObject;
+            GameObject obj = Instantiate(AtcPrefab4, transform.position + new Vector3(px, 1, 0), Quaternion.identity);
             Rigidbody2D rdtama = obj.GetComponent<Rigidbody2D>();
             rdtama.velocity = new Vector2(UnityEngine.Random.Range(-6, 6), 15f);  //状況に応じて変更。
         }

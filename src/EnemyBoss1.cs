@@ -166,7 +166,7 @@ public class EnemyBoss1 : BossMaster {
         float px = Mathf.Clamp(transform.localScale.x * -1, -1f, 1f);
         // The front shot spawns centred and 1.3 units up.
         px = 0;
-        GameObject obj = Instantiate(AtcPrefab, transform.position + new Vector3(px, 1.3f, 0), Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(AtcPrefab, transform.position + new Vector3(px, 1.3f, 0), Quaternion.identity);
         Rigidbody2D rd = obj.GetComponent<Rigidbody2D>();
         rd.velocity = new Vector2(8.5f * flagMuki, -1);  //状況に応じて変更。
     }
@@ -175,7 +175,7 @@ public class EnemyBoss1 : BossMaster {
         audioSource.PlayOneShot(SE[1]);
         float px = Mathf.Clamp(transform.localScale.x * -1, -1f, 1f);
         px *= 0.7f;
-        GameObject obj = Instantiate(AtcPrefab, transform.position + new Vector3(px, 1, 0), Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(AtcPrefab, transform.position + new Vector3(px, 1, 0), Quaternion.identity);
         Rigidbody2D rd = obj.GetComponent<Rigidbody2D>();
         // Despite the name, the vertical velocity is -6, so this shot travels downward.
         rd.velocity = new Vector2(6 * flagMuki, -6);  //状況に応じて変更。
@@ -185,7 +185,7 @@ public class EnemyBoss1 : BossMaster {
         audioSource.PlayOneShot(SE[1]);
         float px = Mathf.Clamp(transform.localScale.x * -1, -1f, 1f);
         px *= 0.7f;
-        GameObject obj = Instantiate(AtcPrefab, transform.position + new Vector3(px, 1.3f, 0), Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(AtcPrefab, transform.position + new Vector3(px, 1.3f, 0), Quaternion.identity);
         Rigidbody2D rd = obj.GetComponent<Rigidbody2D>();
         // Despite the name, the vertical velocity is +6, so this shot travels upward.
         rd.velocity = new Vector2(6 * flagMuki, 6);  //状況に応じて変更。

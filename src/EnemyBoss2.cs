@@ -169,7 +169,7 @@ public class EnemyBoss2 : BossMaster
         float px = Mathf.Clamp(transform.localScale.x * -0.1f, -1f, 1f);
         // The offset is discarded; the spell spawns centred and 1.3 units up, scaled to 1.6.
         px = 0;
-        GameObject obj = Instantiate(AtcPrefab, transform.position + new Vector3(px, 1.3f, 0), Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(AtcPrefab, transform.position + new Vector3(px, 1.3f, 0), Quaternion.identity);
         obj.transform.localScale = new Vector3(1.6f, 1.6f, 1.6f);
     }
     public void MajicFire()
@@ -180,7 +180,7 @@ public class EnemyBoss2 : BossMaster
         {
             float px = Mathf.Clamp(transform.localScale.x * -1, -1f, 1f);
             px *= 0.7f;
-            GameObject obj = Instantiate(AtcPrefab2, transform.position + new Vector3(px, 1, 0), Quaternion.identity) as GameObject;
+            GameObject obj = Instantiate(AtcPrefab2, transform.position + new Vector3(px, 1, 0), Quaternion.identity);
             Rigidbody2D rd = obj.GetComponent<Rigidbody2D>();
             // Float Range with swapped bounds still returns a value between -8 and 26, so most
             // shots rise.
@@ -190,7 +190,7 @@ public class EnemyBoss2 : BossMaster
         {
             float px = Mathf.Clamp(transform.localScale.x * -1, -1f, 1f);
             px *= 0.7f;
-            GameObject obj = Instantiate(AtcPrefab2, transform.position + new Vector3(px, 1, 0), Quaternion.identity) as GameObject;
+            GameObject obj = Instantiate(AtcPrefab2, transform.position + new Vector3(px, 1, 0), Quaternion.identity);
             Rigidbody2D rd = obj.GetComponent<Rigidbody2D>();
             rd.velocity = new Vector2(8 * -flagMuki, UnityEngine.Random.Range(26f, -8f));  //状況に応じて変更。
         }

@@ -40,7 +40,7 @@ public class EnemyZako00 : EnemyMaster
     }
     //flagMuki
 
-    transform.localScale = new Vector2(1.5f*(float)flagMuki*-1, 1.5f);
+    transform.localScale = new Vector2(1.5f*flagMuki*-1, 1.5f);
   }
 
 }

@@ -157,7 +157,7 @@ public class EnemyZako3 : EnemyMaster {
 			MoveTURN ();
 		}
 		// The line runs from 6 units ahead back to 0.1 units ahead, on the facing side only.
-		seached = Physics2D.Linecast (transform.position + transform.right * 6 * (float)flagMuki, transform.position + transform.right * 0.1f * (float)flagMuki, PlayerLayer);
+		seached = Physics2D.Linecast (transform.position + transform.right * 6 * flagMuki, transform.position + transform.right * 0.1f * flagMuki, PlayerLayer);
 
 		grounded = Physics2D.Linecast (transform.position + transform.up * -0.1f, transform.position + transform.up * -0.4f, groundLayer);
 		// The collider is a trigger while airborne so the enemy can rise through platforms, and

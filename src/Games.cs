@@ -66,12 +66,12 @@ public class Games : MonoBehaviour {
 
 		//--インフォメーションの表示--//
 		if (SetHenchCnt > 0) {
-			HenchObj = (GameObject)Instantiate (infHench, new Vector3 (0.36f, -0.20f, 0), Quaternion.identity);
+			HenchObj = Instantiate (infHench, new Vector3 (0.36f, -0.20f, 0), Quaternion.identity);
 			HenchObj.transform.parent = parentObj.transform;
 		}
 
 		if (SetBossCnt > 0) {
-			BossLifeObj = (GameObject)Instantiate (infBoss, new Vector3 (1.14f, 5.12f, 0), Quaternion.identity);
+			BossLifeObj = Instantiate (infBoss, new Vector3 (1.14f, 5.12f, 0), Quaternion.identity);
 			BossLifeObj.transform.parent = parentObj.transform;
 		}
 

@@ -18,7 +18,7 @@ public class Map : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// The title is drawn at three times size and told which stage number to show.
-		GameObject title =  (GameObject)Instantiate(titleObj, new Vector3(0, -0.5f, 0), transform.rotation);
+		GameObject title =  Instantiate(titleObj, new Vector3(0, -0.5f, 0), transform.rotation);
 			title.transform.localScale = new Vector3(3, 3, 3);
 		global::title myTitle = title.gameObject.GetComponent<global::title>(); 
 		myTitle.titleNo = stageNo;
