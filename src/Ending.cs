@@ -25,7 +25,7 @@ public class Ending : MonoBehaviour {
 
 		MainSpriteRenderer = this.gameObject.GetComponent<SpriteRenderer>(); 
 		//エンディングの表示変更
-		if (MainGameCtrl.GameMode == 30) {
+		if (MainGameCtrl.GameMode == MainGameCtrl.ModeEasy) {
 			MainSpriteRenderer.sprite = EndNo [2];
 			MainGameCtrl.GameClearCnt--;
 

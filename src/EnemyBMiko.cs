@@ -155,14 +155,14 @@ public class EnemyBMiko : BossMaster {
 	void MoveUP(){
 		// Jumps only when grounded and not above y 10; velocity is cleared so every jump gives the
 		// same height.
-		if(transform.position.y <= 10f && grounded){
+		if(transform.position.y <= MainGameCtrl.AREA_TOP && grounded){
 			cd.isTrigger = true;
 			rd.velocity = Vector2.zero;
 			rd.AddForce(Vector2.up * Jump);
 		}
 	}
 	void MoveDOWN(){
-		if(transform.position.y >= -4f && grounded){
+		if(transform.position.y >= MainGameCtrl.AREA_BOTTOM && grounded){
 			// Dropping moves 1.2 units down through the platform instead of using physics; blocked
 			// below y -4.
 			transform.Translate(transform.up * -1.2f);

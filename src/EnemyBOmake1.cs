@@ -149,14 +149,14 @@ public class EnemyBOmake1 : BossMaster {
 	}
 	
 	void MoveUP(){
-		if(transform.position.y <= 10f && grounded){
+		if(transform.position.y <= MainGameCtrl.AREA_TOP && grounded){
 			cd.isTrigger = true;
 			rd.velocity = Vector2.zero;
 			rd.AddForce(Vector2.up * Jump);
 		}
 	}
 	void MoveDOWN(){
-		if(transform.position.y >= -4f && grounded){
+		if(transform.position.y >= MainGameCtrl.AREA_BOTTOM && grounded){
 			transform.Translate(transform.up * -1.2f);
 		}
 	}

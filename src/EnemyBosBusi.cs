@@ -157,7 +157,7 @@ public class EnemyBosBusi : BossMaster
     {
         // Jumps only from the ground and below y 10; making the collider a trigger lets the body
         // rise through the platform above.
-        if (transform.position.y <= 10f && grounded)
+        if (transform.position.y <= MainGameCtrl.AREA_TOP && grounded)
         {
             cd.isTrigger = true;
             // Clearing velocity first makes every jump the same height, whatever the body was
@@ -168,7 +168,7 @@ public class EnemyBosBusi : BossMaster
     }
     void MoveDOWN()
     {
-        if (transform.position.y >= -4.0f && grounded)
+        if (transform.position.y >= MainGameCtrl.AREA_BOTTOM && grounded)
         {
             // Drops 1.2 units through the floor; the fall check in FixedUpdate then makes the
             // collider solid again.

@@ -121,7 +121,7 @@ public class EnemyBoss1 : BossMaster {
 
     void MoveUP()
     {
-        if (transform.position.y <= 10f && grounded)
+        if (transform.position.y <= MainGameCtrl.AREA_TOP && grounded)
         {
             cd.isTrigger = true;
             rd.velocity = Vector2.zero;
@@ -130,7 +130,7 @@ public class EnemyBoss1 : BossMaster {
     }
     void MoveDOWN()
     {
-        if (transform.position.y >= -4.0f && grounded)
+        if (transform.position.y >= MainGameCtrl.AREA_BOTTOM && grounded)
         {
             // Drops only 0.5 units, less than the other bosses.
             transform.Translate(transform.up * -0.5f);

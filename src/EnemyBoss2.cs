@@ -125,7 +125,7 @@ public class EnemyBoss2 : BossMaster
 
     void MoveUP()
     {
-        if (transform.position.y <= 10f && grounded)
+        if (transform.position.y <= MainGameCtrl.AREA_TOP && grounded)
         {
             cd.isTrigger = true;
             rd.velocity = Vector2.zero;
@@ -134,7 +134,7 @@ public class EnemyBoss2 : BossMaster
     }
     void MoveDOWN()
     {
-        if (transform.position.y >= -4.0f && grounded)
+        if (transform.position.y >= MainGameCtrl.AREA_BOTTOM && grounded)
         {
             transform.Translate(transform.up * -1.2f);
         }

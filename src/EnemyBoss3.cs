@@ -190,7 +190,7 @@ public class EnemyBoss3 : BossMaster
   {
     // Jumps are allowed only from the ground and below y = 10, which keeps the boss inside the
     // stage.
-    if (transform.position.y <= 10 && grounded)
+    if (transform.position.y <= MainGameCtrl.AREA_TOP && grounded)
     {
       cd.isTrigger = true;
       rd.velocity = Vector2.zero;
@@ -200,7 +200,7 @@ public class EnemyBoss3 : BossMaster
   //---------------------
   void MoveDOWN()
   {
-    if (transform.position.y >= -4 && grounded)
+    if (transform.position.y >= MainGameCtrl.AREA_BOTTOM && grounded)
     {
       // Dropping down is a direct 1.2-unit shift, which puts the body below a thin platform
       // without any physics force.

@@ -166,7 +166,7 @@ public class EnemyZako1 : EnemyMaster
   //-------------------------
   void MoveUP()
   {
-    if (transform.position.y <= 10 && grounded)
+    if (transform.position.y <= MainGameCtrl.AREA_TOP && grounded)
     {
       cd.isTrigger = true;
       rd.velocity = Vector2.zero;
@@ -176,7 +176,7 @@ public class EnemyZako1 : EnemyMaster
   //---------------------
   void MoveDOWN()
   {
-    if (transform.position.y >= -4 && grounded)
+    if (transform.position.y >= MainGameCtrl.AREA_BOTTOM && grounded)
     {
       // Drops 0.5 units to slip below a thin platform.
       transform.Translate(transform.up * -0.5f);

@@ -199,7 +199,7 @@ public class EnemyZako2 : EnemyMaster
   //-------------------------
   void MoveUP()
   {
-    if (transform.position.y <= 10 && grounded)
+    if (transform.position.y <= MainGameCtrl.AREA_TOP && grounded)
     {
       cd.isTrigger = true;
       rd.velocity = Vector2.zero;
@@ -209,7 +209,7 @@ public class EnemyZako2 : EnemyMaster
   //---------------------
   void MoveDOWN()
   {
-    if (transform.position.y >= -4 && grounded)
+    if (transform.position.y >= MainGameCtrl.AREA_BOTTOM && grounded)
     {
       transform.Translate(transform.up * -0.5f);
     }

@@ -179,7 +179,7 @@ public class EnemyZako3 : EnemyMaster {
 	void MoveUP()
 	{
 		// Jumps only from the ground and not above y 10.
-		if (transform.position.y <= 10 && grounded) {
+		if (transform.position.y <= MainGameCtrl.AREA_TOP && grounded) {
 			cd.isTrigger = true;
 			rd.velocity = Vector2.zero;	
 			rd.AddForce (Vector2.up * Jump);      
@@ -187,7 +187,7 @@ public class EnemyZako3 : EnemyMaster {
 	}
 	void MoveDOWN()
 	{
-		if (transform.position.y >= -4 && grounded) {
+		if (transform.position.y >= MainGameCtrl.AREA_BOTTOM && grounded) {
 			// A 0.5 step down while grounded, not below y -4.
 			transform.Translate(transform.up * -0.5f);      
 		}

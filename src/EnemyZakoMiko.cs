@@ -180,7 +180,7 @@ public class EnemyZakoMiko : EnemyMaster {
 
 	void MoveUP()
 	{
-		if (transform.position.y <= 10 && grounded) {
+		if (transform.position.y <= MainGameCtrl.AREA_TOP && grounded) {
 			cd.isTrigger = true;
 			rd.velocity = Vector2.zero;	
 			rd.AddForce (Vector2.up * Jump);      
@@ -188,7 +188,7 @@ public class EnemyZakoMiko : EnemyMaster {
 	}
 	void MoveDOWN()
 	{
-		if (transform.position.y >= -4 && grounded) {
+		if (transform.position.y >= MainGameCtrl.AREA_BOTTOM && grounded) {
 			transform.Translate(transform.up * -0.5f);      
 		}
 	}

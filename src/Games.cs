@@ -227,7 +227,7 @@ public class Games : MonoBehaviour {
 
 
 			//エンディングへ
-			if (MainGameCtrl.GameMode == 30 && MainGameCtrl.GameScore > 200000) {
+			if (MainGameCtrl.GameMode == MainGameCtrl.ModeEasy && MainGameCtrl.GameScore > 200000) {
 				SceneManager.LoadScene ("Ending");
 			} else {
 				SceneManager.LoadScene (NextScene);

@@ -12,7 +12,7 @@ public class ItemPman : MonoBehaviour {
 
 			// Capped at 3; a pickup at the cap only disappears.
 			myctrl.MyLife += 1 ;
-			myctrl.MyLife = Mathf.Clamp (myctrl.MyLife, 0, 3);
+			myctrl.MyLife = Mathf.Clamp (myctrl.MyLife, 0, MainGameCtrl.Max_Life);
 
 			Destroy (this.gameObject);
 

@@ -251,7 +251,7 @@ public class MyCtrl : MonoBehaviour {
 		if (Input.GetButtonDown("Jump_Player" + PlayerNo) && grounded == true) {
 			Vector3 playerPos = this.transform.position ;
 			// Jump is allowed only at or below y 10.
-			if (playerPos.y <= 10f) {
+			if (playerPos.y <= MainGameCtrl.AREA_TOP) {
 				rd.velocity = Vector2.zero;
 				rd.AddForce(Vector2.up * MyJump);
 			}
@@ -273,7 +273,7 @@ public class MyCtrl : MonoBehaviour {
 			if (InputY > 0f && !flagFall) {
 
 				Vector3 playerPos = this.transform.position ;
-				if (playerPos.y >= -4f) {
+				if (playerPos.y >= MainGameCtrl.AREA_BOTTOM) {
 					// Dropping through a platform: the collider becomes a trigger and the player
 					// moves 1 unit down. FixedUpdate makes it solid again once falling.
 					cd.isTrigger = true;
