@@ -94,8 +94,7 @@ public class EnemyBoss3 : BossMaster
         if (UnityEngine.Random.Range(0, 5 - Wizdom) == 0)
         {//ターゲットの方向へベクトルをセット
 
-          Vector3 pos1 = targetObj.transform.position;
-          if (pos1.y >= this.transform.position.y + 1.0f)
+          if (targetObj.transform.position.y >= this.transform.position.y + 1.0f)
             this.MoveUP();
           else if (targetObj.transform.position.y <= this.transform.position.y - 1.0f)
             this.MoveDOWN();
@@ -152,18 +151,16 @@ public class EnemyBoss3 : BossMaster
     }
 
     // Short ray ahead of the facing side; a wall within 1.3 units makes the boss turn back.
-    bool flag = Physics2D.Linecast(transform.position + transform.right * 0.1f * flagMuki,
-                                   transform.position + transform.right * 1.3f * flagMuki, WallLayer);
-    if (flag)
+    bool WallCheck = Physics2D.Linecast(transform.position + transform.right * 0.1f * flagMuki,
+                                        transform.position + transform.right * 1.3f * flagMuki, WallLayer);
+    if (WallCheck)
       MoveTURN();
 
     // Player detection looks 6.1 units forward only; while true, Update fires Atack2 every frame.
-    bool flag2 = Physics2D.Linecast(transform.position + transform.right * 0.0f * flagMuki,
-                                    transform.position + transform.right * 6.1f * flagMuki, PlayerLayer);
-    this.seached = flag2;
-    flag = Physics2D.Linecast(transform.position + transform.up * -0.1f,
-                              transform.position + transform.up * (-0.8f), groundLayer);
-    grounded = flag;
+    this.seached = Physics2D.Linecast(transform.position + transform.right * 0.0f * flagMuki,
+                                      transform.position + transform.right * 6.1f * flagMuki, PlayerLayer);
+    grounded = Physics2D.Linecast(transform.position + transform.up * -0.1f,
+                                  transform.position + transform.up * (-0.8f), groundLayer);
 
     // While airborne the collider passes through platforms; it turns solid again only when the
     // body is falling, so jumps rise through floors above and land on them.
@@ -219,9 +216,7 @@ public class EnemyBoss3 : BossMaster
     if (this.HP < 1) return;
     if (other.gameObject.tag == "Ground") return;
     // Any non-ground bump gives an even random choice of dropping, jumping or turning.
-    int rndr = UnityEngine.Random.Range(0, 3);
-
-    switch (rndr)
+    switch (UnityEngine.Random.Range(0, 3))
     {
       case 0: MoveDOWN(); break;
       case 1: MoveUP(); break;
@@ -252,12 +247,10 @@ public class EnemyBoss3 : BossMaster
   public void Warp()
   {
     Vector2 newPos;
-    Vector3 pos1 = targetObj.transform.position;
     // Warp lands within ±3 units of the target, then is clamped to the stage box x in [-5.4, 5.4],
     // y in [-3, 9].
-    newPos.x = UnityEngine.Random.Range(pos1.x - 3.0f, targetObj.transform.position.x + 3.0f);
-    Vector3 pos2 = targetObj.transform.position;
-    newPos.y = UnityEngine.Random.Range(pos2.y - 3.0f, targetObj.transform.position.y + 3.0f);
+    newPos.x = UnityEngine.Random.Range(targetObj.transform.position.x - 3.0f, targetObj.transform.position.x + 3.0f);
+    newPos.y = UnityEngine.Random.Range(targetObj.transform.position.y - 3.0f, targetObj.transform.position.y + 3.0f);
     newPos.x = Mathf.Clamp(newPos.x, -5.4f, 5.4f);
     newPos.y = Mathf.Clamp(newPos.y, -3, 9);
     this.transform.position = new Vector2(newPos.x, newPos.y);

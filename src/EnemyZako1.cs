@@ -126,23 +126,20 @@ public class EnemyZako1 : EnemyMaster
     }
 
     // Wall ray points from 0.8 back to 0.1 units in front of the facing side.
-    bool flag = Physics2D.Linecast(transform.position + transform.right * 0.8f * flagMuki,
-                                   transform.position + transform.right * 0.1f * flagMuki, WallLayer);
-    if (flag)
+    bool WallCheck = Physics2D.Linecast(transform.position + transform.right * 0.8f * flagMuki,
+                                        transform.position + transform.right * 0.1f * flagMuki, WallLayer);
+    if (WallCheck)
       MoveTURN();
 
-    bool flag2 = Physics2D.Linecast(transform.position + transform.right * -6f * flagMuki,
-                                    transform.position + transform.right * 6.1f * flagMuki, PlayerLayer);
-    this.seached = flag2;
+    this.seached = Physics2D.Linecast(transform.position + transform.right * -6f * flagMuki,
+                                      transform.position + transform.right * 6.1f * flagMuki, PlayerLayer);
 
-    bool flag3 = Physics2D.Linecast(transform.position + transform.right * 2f * flagMuki,
-                                    transform.position + transform.right * 4.1f * flagMuki, EnemyLayer);
-    this.meeted = flag3;
+    this.meeted = Physics2D.Linecast(transform.position + transform.right * 2f * flagMuki,
+                                     transform.position + transform.right * 4.1f * flagMuki, EnemyLayer);
 
     // Ground probe is shorter than the boss's (0.4 units), to suit the smaller body.
-    flag = Physics2D.Linecast(transform.position + transform.up * -0.1f,
-                              transform.position + transform.up * (-0.4f), groundLayer);
-    grounded = flag;
+    grounded = Physics2D.Linecast(transform.position + transform.up * -0.1f,
+                                  transform.position + transform.up * (-0.4f), groundLayer);
 
 
     if (!grounded)
@@ -203,9 +200,7 @@ public class EnemyZako1 : EnemyMaster
   {
     if (this.HP < 1) return;
 
-    int rndr = UnityEngine.Random.Range(0, 3);
-
-    switch (rndr)
+    switch (UnityEngine.Random.Range(0, 3))
     {
       case 0: MoveDOWN(); break;
       case 1: MoveUP(); break;

@@ -420,8 +420,7 @@ public class MyCtrl : MonoBehaviour {
 	void PushObj(Collider2D other){
 		Rigidbody2D rbody = other.gameObject.GetComponent<Rigidbody2D>();
 		// The object gets twice the player's velocity; it needs a Rigidbody2D.
-		Vector2 pus =  rd.velocity * 2f;
-		rbody.velocity = pus;
+		rbody.velocity = rd.velocity * 2f;
 	}
 
 	void MyDamage() {

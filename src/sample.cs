@@ -17,8 +17,7 @@ public class sample : MonoBehaviour {
     // Use this for initialization
     void Start () {
         rd = GetComponent<Rigidbody2D> ();
-        var tmp = GameObject.Find("Main Camera");
-        mainCamera = tmp.GetComponent<Camera>();
+        mainCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
     }
 
     // Update is called once per frame

@@ -76,9 +76,8 @@ public class scMeteor : MonoBehaviour {
             SendNum sendNum = uiCombo.GetComponent<SendNum>();
             sendNum.number = MainGameCtrl.ComboCnt.ToString();
             uiCombo.transform.parent = mainCamera.transform;
-            EnemyMaster myScore = other.gameObject.GetComponent<EnemyMaster>();
             // For example, Point 10 at combo 3 gives 10 * 9 + 5 = 95.
-            MainGameCtrl.GameScore += myScore.Point * (MainGameCtrl.ComboCnt*3) + 5;
+            MainGameCtrl.GameScore += master.Point * (MainGameCtrl.ComboCnt*3) + 5;
             if (MainGameCtrl.ComboCnt > MainGameCtrl.RecordHit) {
                 MainGameCtrl.RecordHit = MainGameCtrl.ComboCnt;
             }
@@ -121,8 +120,7 @@ public class scMeteor : MonoBehaviour {
             SendNum sendNum = uiCombo.GetComponent<SendNum>();
             sendNum.number = MainGameCtrl.ComboCnt.ToString();
             uiCombo.transform.parent = mainCamera.transform;
-            BossMaster myScore = other.gameObject.GetComponent<BossMaster>();
-            MainGameCtrl.GameScore += myScore.Point * (MainGameCtrl.ComboCnt) + 5;
+            MainGameCtrl.GameScore += master.Point * (MainGameCtrl.ComboCnt) + 5;
             // Boss hits use up a bounce, unlike enemy hits.
             cntBound--;
             rd.velocity = BoundVector(other.transform.position.x, gameObject.transform.position.x, other.transform.position.y, gameObject.transform.position.y);
