@@ -57,5 +57,5 @@ static void Report() {
 	}
 	// The words on the screen: the UI Text of the title (Record) or of the stage (ScoreText).
 	string texts = string.Concat(new[] { "Record", "ScoreText" }.Select(GameObject.Find).Where(o => o).Select(o => " text " + o.GetComponent<Text>().text));
-	Console.WriteLine(line + " kills " + MainGameCtrl.KillEnemyCnt + " boss " + MainGameCtrl.KillBossCnt + " combo " + MainGameCtrl.ComboCnt + " foes " + MainGameCtrl.EmenyCnt + texts);
+	Console.WriteLine(line + " kills " + MainGameCtrl.KillEnemyCnt + " boss " + MainGameCtrl.KillBossCnt + " combo " + MainGameCtrl.ComboCnt + " foes " + MainGameCtrl.EnemyCnt + texts);
 }

@@ -122,7 +122,7 @@ public class EnemyMaster : MonoBehaviour
         {
           // The enemy counter is decremented here because the foe is removed without a kill being
           // counted.
-          MainGameCtrl.EmenyCnt--;
+          MainGameCtrl.EnemyCnt--;
           Destroy(this.gameObject);
         }
 
@@ -156,7 +156,7 @@ public class EnemyMaster : MonoBehaviour
                                        Random.Range(-0.4f, 0);
 
 
-        MainGameCtrl.EmenyCnt--;
+        MainGameCtrl.EnemyCnt--;
         MainGameCtrl.KillEnemyCnt++;
         // Score example: Point 10 with ComboCnt 3 and GameMode 2 gives 30 + 10 = 40.
         MainGameCtrl.GameScore +=  (Point * MainGameCtrl.ComboCnt) +

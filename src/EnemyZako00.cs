@@ -26,7 +26,7 @@ public class EnemyZako00 : EnemyMaster
     this.Point = 10;
     // Each small foe adds itself to the live count; the base class decrements it on kill or
     // removal.
-    MainGameCtrl.EmenyCnt++;
+    MainGameCtrl.EnemyCnt++;
   }
   // Update is called once per frame
   //-----------------------------

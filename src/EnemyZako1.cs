@@ -24,7 +24,7 @@ public class EnemyZako1 : EnemyMaster
     this.ActTime = 2.0f;
     this.Wizdom = 3;
     this.Point = 10;
-    MainGameCtrl.EmenyCnt++;
+    MainGameCtrl.EnemyCnt++;
 
 
     this.animator = GetComponent<Animator>();

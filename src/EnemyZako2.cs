@@ -29,7 +29,7 @@ public class EnemyZako2 : EnemyMaster
     this.ActTime = 2.0f;
     this.Wizdom = 2;
     this.Point = 20;
-    MainGameCtrl.EmenyCnt++;
+    MainGameCtrl.EnemyCnt++;
   }
   // Update is called once per frame
   //-----------------------------

@@ -35,7 +35,7 @@ public class EnemyZako3 : EnemyMaster {
 		ActTime=2f;
 		Wizdom = 3;
 		Point = 30;
-		MainGameCtrl.EmenyCnt++;
+		MainGameCtrl.EnemyCnt++;
 		animator = GetComponent<Animator>();
 	}
 

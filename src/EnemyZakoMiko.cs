@@ -34,7 +34,7 @@ public class EnemyZakoMiko : EnemyMaster {
 		ActTime=2f;
 		Wizdom = 3;
 		Point = 30;
-		MainGameCtrl.EmenyCnt++;
+		MainGameCtrl.EnemyCnt++;
 		animator = GetComponent<Animator>();
 	}
 

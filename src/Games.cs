@@ -57,7 +57,7 @@ public class Games : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		MainGameCtrl.EmenyCnt  = 0;
+		MainGameCtrl.EnemyCnt  = 0;
 		//--ステージ表示
 		stageObj = GameObject.Find ("Stage");
 		SendNum stageNoObj = stageObj.GetComponent<SendNum>();
@@ -220,7 +220,7 @@ public class Games : MonoBehaviour {
 			MainGameCtrl.Player2_HePower = myUnityChan2.HePower;
 
 			MainGameCtrl.flagClear = false;
-			MainGameCtrl.EmenyCnt  = 0;
+			MainGameCtrl.EnemyCnt  = 0;
 			MainGameCtrl.KillEnemyCnt = 0;
 			MainGameCtrl.KillBossCnt = 0;
 			MainGameCtrl.flagStart = false;

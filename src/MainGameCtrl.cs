@@ -27,7 +27,7 @@ public class MainGameCtrl : MonoBehaviour {
 	public static float GameMode = ModeNomal;
 	public static int GameClearCnt = 0;
 	public static int MaxEnemyCnt = 15 ;
-	public static int EmenyCnt = 0;
+	public static int EnemyCnt = 0;
 	public static int GameScore = 0 ;
 	public static int RecordScore = 0 ;
 	public static int RecordHit = 0 ;

@@ -55,10 +55,10 @@ public class FoeTests : Play {
 		Run(9.6f);
 		Assert.Equal(0, e.HP);
 		Run(0.1f);
-		Assert.Equal((1, 1), (e.HP, MainGameCtrl.EmenyCnt));
+		Assert.Equal((1, 1), (e.HP, MainGameCtrl.EnemyCnt));
 		Run(6.1f);
 		Assert.True(foe == null);
-		Assert.Equal(0, MainGameCtrl.EmenyCnt);
+		Assert.Equal(0, MainGameCtrl.EnemyCnt);
 	}
 
 	[Fact]
@@ -85,7 +85,7 @@ public class FoeTests : Play {
 		foe.GetComponent<EnemyMaster>().HP = next.GetComponent<EnemyMaster>().HP = 0;
 		Run(0.1f, "Key_RightLeft_Player1=1");
 		Assert.True(foe == null);
-		Assert.Equal((1, 1, 2 * 10 + 70 * 5), (MainGameCtrl.KillEnemyCnt, MainGameCtrl.EmenyCnt, MainGameCtrl.GameScore));
+		Assert.Equal((1, 1, 2 * 10 + 70 * 5), (MainGameCtrl.KillEnemyCnt, MainGameCtrl.EnemyCnt, MainGameCtrl.GameScore));
 		Vector2 v = Velocity(Find("Meteor(Clone)"));
 		Assert.True(v.x > 10);
 		Assert.Equal(15, Math.Sqrt(v.x * v.x + v.y * v.y), 3);
@@ -114,7 +114,7 @@ public class FoeTests : Play {
 		GameObject foe = Put(Foes.First(f => f.name == type.Name), -0.5f, -3.65f);
 		Run(0.5f);
 		EnemyMaster e = foe.GetComponent<EnemyMaster>();
-		Assert.Equal((hp, point, 1), (e.HP, e.Point, MainGameCtrl.EmenyCnt));
+		Assert.Equal((hp, point, 1), (e.HP, e.Point, MainGameCtrl.EnemyCnt));
 		Assert.Equal((-1.5f, walk), (foe.transform.localScale.x, Velocity(foe).x));
 		Assert.Matches("^" + shots.Replace("r", @"-?[\d.]+") + "$", Fire(foe, events));
 		Run(0.6f);
