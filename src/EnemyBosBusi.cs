@@ -39,10 +39,10 @@ public class EnemyBosBusi : BossMaster
         // Sprite faces left at scale +2.5, so the x scale is the negated facing: flagMuki 1 gives
         // -2.5.
         transform.localScale = new Vector2(2.5f * -flagMuki, 2.5f);
-        AnimatorStateInfo playerAnimeStateInfo = animator.GetCurrentAnimatorStateInfo(0);
+        AnimatorStateInfo currentState = animator.GetCurrentAnimatorStateInfo(0);
         // Movement speed follows the animator state; any other state, attacks included, stops
         // horizontal motion.
-        if (playerAnimeStateInfo.fullPathHash == Animator.StringToHash("Base Layer.run_Bushi"))
+        if (currentState.fullPathHash == Animator.StringToHash("Base Layer.run_Bushi"))
         {
             Speed = flagMuki * 3.5f;
         }

@@ -32,9 +32,9 @@ public class EnemyBoss2 : BossMaster
         base.Update();
         if (!MainGameCtrl.flagStart) return;
         transform.localScale = new Vector2(2.5f * -flagMuki, 2.5f);
-        AnimatorStateInfo playerAnimeStateInfo = animator.GetCurrentAnimatorStateInfo(0);
+        AnimatorStateInfo currentState = animator.GetCurrentAnimatorStateInfo(0);
         // Walks only during run_z3; other states, casting included, stop horizontal motion.
-        if (playerAnimeStateInfo.fullPathHash == Animator.StringToHash("Base Layer.run_z3"))
+        if (currentState.fullPathHash == Animator.StringToHash("Base Layer.run_z3"))
         {
             Speed = flagMuki * 2.8f;
         }

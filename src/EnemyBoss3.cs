@@ -64,17 +64,17 @@ public class EnemyBoss3 : BossMaster
     }
 
     Vector3 pos = targetObj.transform.position;
-    Vector3 pos2 = this.transform.position;
+    Vector3 mypos = this.transform.position;
     // About a 1-in-20 chance per frame while the target is within 1 unit horizontally, so how
     // often this fires depends on frame rate.
-    if (pos.x > pos2.x - 1.0f && pos.x < pos2.x + 1.0f&& Random.Range(0, 20) == 0)
+    if (pos.x > mypos.x - 1.0f && pos.x < mypos.x + 1.0f&& Random.Range(0, 20) == 0)
     {
       GetComponent<Animator>().SetTrigger("Atack3");
-      if (pos.y > pos2.y + 0.7f)
+      if (pos.y > mypos.y + 0.7f)
       {
         this.MoveUP();
       }
-      if (pos.y <= pos2.y - 0.7f)
+      if (pos.y <= mypos.y - 0.7f)
       {
         this.MoveDOWN();
       }
@@ -238,8 +238,8 @@ public class EnemyBoss3 : BossMaster
 
     // This offset is computed but not used; the projectile always spawns 1.5 units above the
     // centre.
-    float posY = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
-    posY = posY * 0.7f;
+    float posX = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
+    posX = posX * 0.7f;
     Instantiate(AtcPrefab3, transform.position + new Vector3(0, 1.5f, 0),
        Quaternion.identity);
   }
@@ -260,9 +260,9 @@ public class EnemyBoss3 : BossMaster
   {
     // Facing is read from the mirrored scale: scale x of -2.5 clamps to 1, giving a 0.7-unit
     // forward spawn offset.
-    float posY = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
-    posY = posY * 0.7f;
-    GameObject atc = Instantiate(AtcPrefab2, transform.position + new Vector3(posY, 1, 0),
+    float posX = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
+    posX = posX * 0.7f;
+    GameObject atc = Instantiate(AtcPrefab2, transform.position + new Vector3(posX, 1, 0),
        Quaternion.identity);
     Rigidbody2D rb = atc.GetComponent<Rigidbody2D>();
     rb.velocity = new Vector2(15 * flagMuki, 0); 
@@ -272,9 +272,9 @@ public class EnemyBoss3 : BossMaster
   public void Atack3()
   {
     audioSource.PlayOneShot(SE[1]);
-    float posY = Mathf.Clamp(transform.localScale.x * -0.1f, -1, 1);
-    posY = 0;
-    GameObject atc = Instantiate(AtcPrefab, transform.position + new Vector3(posY, 1.3f, 0),
+    float posX = Mathf.Clamp(transform.localScale.x * -0.1f, -1, 1);
+    posX = 0;
+    GameObject atc = Instantiate(AtcPrefab, transform.position + new Vector3(posX, 1.3f, 0),
       Quaternion.identity);
     atc.transform.localScale = new Vector3(1.6f, 1.6f, 1.6f);
   }
@@ -285,9 +285,9 @@ public class EnemyBoss3 : BossMaster
     // scale from -20 to 19, so some curve upward.
     for (int i = 0; i <= 4; i++)
     {
-      float posY = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
-      posY = posY * 0.7f;
-      GameObject atc = Instantiate(AtcPrefab4, transform.position + new Vector3(posY, 1, 0),
+      float posX = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
+      posX = posX * 0.7f;
+      GameObject atc = Instantiate(AtcPrefab4, transform.position + new Vector3(posX, 1, 0),
          Quaternion.identity);
       Rigidbody2D rb = atc.GetComponent<Rigidbody2D>();
       rb.gravityScale = UnityEngine.Random.Range(-20, 20);
@@ -295,9 +295,9 @@ public class EnemyBoss3 : BossMaster
     }
     for (int i = 0; i <= 4; i++)
     {
-      float posY = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
-      posY = posY * 0.7f;
-      GameObject atc = Instantiate(AtcPrefab4, transform.position + new Vector3(posY, 1, 0),
+      float posX = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
+      posX = posX * 0.7f;
+      GameObject atc = Instantiate(AtcPrefab4, transform.position + new Vector3(posX, 1, 0),
          Quaternion.identity);
       Rigidbody2D rb = atc.GetComponent<Rigidbody2D>();
       rb.gravityScale = UnityEngine.Random.Range(-20, 20);

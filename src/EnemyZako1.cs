@@ -213,9 +213,9 @@ public class EnemyZako1 : EnemyMaster
   void NomalAtack()
   {
     audioSource.Play();
-    float posY = Mathf.Clamp(transform.localScale.x*-1, -1, 1);
-    posY = posY * 0.7f;
-    GameObject atc = Instantiate(AtcPrefab, transform.position + new Vector3(posY, 0.5f, 0),
+    float posX = Mathf.Clamp(transform.localScale.x*-1, -1, 1);
+    posX = posX * 0.7f;
+    GameObject atc = Instantiate(AtcPrefab, transform.position + new Vector3(posX, 0.5f, 0),
        Quaternion.identity);
   }
   //-------------------------------

@@ -250,10 +250,10 @@ public class EnemyZako2 : EnemyMaster
   public void ShotFront()
   {
     audioSource.Play();
-    float posY = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
-    posY = 0;
+    float posX = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
+    posX = 0;
 
-    GameObject atc = Instantiate(AtcPrefab, transform.position + new Vector3(posY, 0.5f, 0),
+    GameObject atc = Instantiate(AtcPrefab, transform.position + new Vector3(posX, 0.5f, 0),
         Quaternion.identity);
     Rigidbody2D rb = atc.GetComponent<Rigidbody2D>();
     rb.velocity = new Vector2(5 * flagMuki, 0);
@@ -262,10 +262,10 @@ public class EnemyZako2 : EnemyMaster
   public void ShotUp()
   {
     audioSource.Play();
-    float posY = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
-    posY = 0;
+    float posX = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
+    posX = 0;
 
-    GameObject atc = Instantiate(AtcPrefab, transform.position + new Vector3(posY, 0.0f, 0),
+    GameObject atc = Instantiate(AtcPrefab, transform.position + new Vector3(posX, 0.0f, 0),
         Quaternion.identity);
     Rigidbody2D rb = atc.GetComponent<Rigidbody2D>();
     // Projectile speed 5 in the facing direction; ShotUp gives it -3 vertical velocity and
@@ -276,9 +276,9 @@ public class EnemyZako2 : EnemyMaster
   public void ShotDown()
   {
     audioSource.Play();
-    float posY = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
-    posY = 0;
-    GameObject atc = Instantiate(AtcPrefab, transform.position + new Vector3(posY, 0.00f, 0),
+    float posX = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
+    posX = 0;
+    GameObject atc = Instantiate(AtcPrefab, transform.position + new Vector3(posX, 0.00f, 0),
         Quaternion.identity);
     Rigidbody2D rb = atc.GetComponent<Rigidbody2D>();
     rb.velocity = new Vector2(5 * flagMuki, 3);

@@ -150,9 +150,9 @@ public class MyCtrl : MonoBehaviour {
 
 				if (PlayerNo == 1) {
 
-				MyCtrl enmInfo2 =  BrosPlayerObj2.GetComponent<MyCtrl> ();
+				MyCtrl brosInfo2 =  BrosPlayerObj2.GetComponent<MyCtrl> ();
 
-				if (enmInfo2.MyLife > 0) {
+				if (brosInfo2.MyLife > 0) {
 
 					Vector3 playerObj = BrosPlayerObj2.transform.position;
 					this.transform.position =  new Vector3(playerObj.x, playerObj.y + 2f, playerObj.z ) ;
@@ -164,9 +164,9 @@ public class MyCtrl : MonoBehaviour {
 
 				if (PlayerNo == 2) {
 
-				MyCtrl enmInfo1 =  BrosPlayerObj1.GetComponent<MyCtrl> ();
+				MyCtrl brosInfo1 =  BrosPlayerObj1.GetComponent<MyCtrl> ();
 
-				if (enmInfo1.MyLife > 0) {
+				if (brosInfo1.MyLife > 0) {
 
 					Vector3 playerObj = BrosPlayerObj1.transform.position;
 					this.transform.position =  new Vector3(playerObj.x, playerObj.y + 2f, playerObj.z ) ;
