@@ -101,12 +101,12 @@ public class EnemyBoss3 : BossMaster
           else if (targetObj.transform.position.x < this.transform.position.x)
           {
             flagMuki = -1;
-            Speed = flagMuki * 1 * Mathf.Abs(Speed);
+            Speed = flagMuki * Mathf.Abs(Speed);
           }
           else if (targetObj.transform.position.x >= this.transform.position.x)
           {
             flagMuki = 1;
-            Speed = flagMuki * 1 * Mathf.Abs(Speed);
+            Speed = flagMuki * Mathf.Abs(Speed);
           }
         }
         // Rarer random moves for a smarter foe: with Wizdom 5 each is a 1-in-100 chance per action
@@ -226,7 +226,7 @@ public class EnemyBoss3 : BossMaster
   //-------------------------------
   void OnTriggerEnter2D(Collider2D other)
   {
-    if (other.GetComponent<Collider2D>().gameObject.tag == "Meteor")
+    if (other.gameObject.tag == "Meteor")
     {
       audioSource.PlayOneShot(SE[2]);
     }

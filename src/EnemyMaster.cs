@@ -135,13 +135,13 @@ public class EnemyMaster : MonoBehaviour
   //------------------------------
   public void OnTriggerEnter2D(Collider2D other)
   {
-    if (other.GetComponent<Collider2D>().gameObject.tag == "Meteor")
+    if (other.gameObject.tag == "Meteor")
     {
       audioSource.PlayOneShot(SE[0]);
     }
 
-    if (other.GetComponent<Collider2D>().gameObject.tag == "Player" ||
-       other.GetComponent<Collider2D>().gameObject.tag == "Meteor")
+    if (other.gameObject.tag == "Player" ||
+       other.gameObject.tag == "Meteor")
     {
       // Only a downed foe turns into a meteor, once even when two touch it in one step; it is aimed
       // using the position of whatever touched it.
@@ -151,8 +151,8 @@ public class EnemyMaster : MonoBehaviour
         GameObject meteor = Instantiate(MeteorPrefab, transform.position, transform.rotation);
         scMeteor scm = meteor.GetComponent<scMeteor>();
 
-        scm.vlx = other.GetComponent<Collider2D>().gameObject.transform.position.x;
-        scm.vly = other.GetComponent<Collider2D>().gameObject.transform.position.y +
+        scm.vlx = other.gameObject.transform.position.x;
+        scm.vly = other.gameObject.transform.position.y +
                                        Random.Range(-0.4f, 0);
 
 

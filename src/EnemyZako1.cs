@@ -89,12 +89,12 @@ public class EnemyZako1 : EnemyMaster
           if (targetObj.transform.position.x > this.transform.position.x)
           {
             flagMuki = 1;
-            Speed = 1 * Mathf.Abs(Speed);
+            Speed = Mathf.Abs(Speed);
           }
           if (targetObj.transform.position.x < this.transform.position.x)
           {
             flagMuki = -1;
-            Speed = flagMuki * 1 * Mathf.Abs(Speed);
+            Speed = flagMuki * Mathf.Abs(Speed);
           }
         }
         // Each random move is a 1-in-9 chance per action tick with Wizdom 3.

@@ -125,12 +125,12 @@ public class EnemyZako2 : EnemyMaster
           if (targetObj.transform.position.x > this.transform.position.x)
           {
             flagMuki = 1;
-            Speed = 1 * Mathf.Abs(Speed);
+            Speed = Mathf.Abs(Speed);
           }
           if (targetObj.transform.position.x < this.transform.position.x)
           {
             flagMuki = -1;
-            Speed = flagMuki * 1 * Mathf.Abs(Speed);
+            Speed = flagMuki * Mathf.Abs(Speed);
           }
         }
         if (UnityEngine.Random.Range(0, Wizdom * 3) == 0)

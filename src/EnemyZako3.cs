@@ -111,11 +111,11 @@ public class EnemyZako3 : EnemyMaster {
 
 					// Both sides are checked separately, so when the x positions are equal the
 					// facing is left as it is.
-					if(targetObj.transform.position.x > transform.position.x+0){
+					if(targetObj.transform.position.x > transform.position.x){
 						flagMuki=1;
 						Speed = Mathf.Abs(Speed);
 					}
-					if(targetObj.transform.position.x < transform.position.x+0){
+					if(targetObj.transform.position.x < transform.position.x){
 						flagMuki=-1;
 						Speed = flagMuki*Mathf.Abs(Speed);
 					}

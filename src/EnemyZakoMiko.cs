@@ -116,11 +116,11 @@ public class EnemyZakoMiko : EnemyMaster {
 					} else
 
 
-					if(targetObj.transform.position.x < transform.position.x-0){
+					if(targetObj.transform.position.x < transform.position.x){
 						flagMuki=-1;
 						Speed = flagMuki*Mathf.Abs(Speed);
 					}else
-					if(targetObj.transform.position.x >= transform.position.x+0){
+					if(targetObj.transform.position.x >= transform.position.x){
 						flagMuki=1;
 						Speed = flagMuki*Mathf.Abs(Speed);
 					}
