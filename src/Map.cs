@@ -20,7 +20,7 @@ public class Map : MonoBehaviour {
 		// The title is drawn at three times size and told which stage number to show.
 		GameObject title =  Instantiate(titleObj, new Vector3(0, -0.5f, 0), transform.rotation);
 			title.transform.localScale = new Vector3(3, 3, 3);
-		global::title myTitle = title.gameObject.GetComponent<global::title>(); 
+		title myTitle = title.gameObject.GetComponent<title>(); 
 		myTitle.titleNo = stageNo;
 
 	}
