@@ -41,7 +41,7 @@ public class Ending : MonoBehaviour {
 			serifuParent.SerifuNo = sno-1;
 		}
 
-		GameObject staffObj =  Instantiate(objStaff, new Vector3(0, 0, 0), transform.rotation);
+		Instantiate(objStaff, new Vector3(0, 0, 0), transform.rotation);
 	}
 
 	// Update is called once per frame

@@ -213,7 +213,7 @@ public class EnemyBOmake1 : BossMaster {
 	}
 	public void Atack3(){
 		audioSource.PlayOneShot(SE[3]);
-		GameObject EnemyAtack = Instantiate(AtcPrefab3,transform.position + new Vector3(0, 1f, 0), Quaternion.identity);
+		Instantiate(AtcPrefab3,transform.position + new Vector3(0, 1f, 0), Quaternion.identity);
 	}
 	public void Atack4(){
 		// 360/10 is integer division giving 36, so ten shots at 36° steps, each moving 10 units/s

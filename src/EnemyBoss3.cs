@@ -236,10 +236,6 @@ public class EnemyBoss3 : BossMaster
   {
     audioSource.PlayOneShot(SE[4]);
 
-    // This offset is computed but not used; the projectile always spawns 1.5 units above the
-    // centre.
-    float posX = Mathf.Clamp(transform.localScale.x * -1, -1, 1);
-    posX = posX * 0.7f;
     Instantiate(AtcPrefab3, transform.position + new Vector3(0, 1.5f, 0),
        Quaternion.identity);
   }

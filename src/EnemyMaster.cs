@@ -98,7 +98,7 @@ public class EnemyMaster : MonoBehaviour
       if (TimePiyo < TimePiyoCnt) {
         Vector3 pos = this.gameObject.transform.position;
         pos.y = pos.y + 0.8f;
-        GameObject piyo = Instantiate(piyoObj, pos, Quaternion.identity);
+        Instantiate(piyoObj, pos, Quaternion.identity);
         TimePiyoCnt = 0;
       }
 

@@ -215,7 +215,7 @@ public class EnemyZako1 : EnemyMaster
     audioSource.Play();
     float posX = Mathf.Clamp(transform.localScale.x*-1, -1, 1);
     posX = posX * 0.7f;
-    GameObject atc = Instantiate(AtcPrefab, transform.position + new Vector3(posX, 0.5f, 0),
+    Instantiate(AtcPrefab, transform.position + new Vector3(posX, 0.5f, 0),
        Quaternion.identity);
   }
   //-------------------------------

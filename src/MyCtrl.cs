@@ -203,9 +203,6 @@ public class MyCtrl : MonoBehaviour {
 		if (Input.GetButtonDown("Fire_Player" + PlayerNo) && HeGauge >= MainGameCtrl.GameMode) {
 			Animator anim = GetComponent<Animator>();
 			anim.SetTrigger("KeyHouhi") ;
-			Vector3 s = transform.localScale ;
-			float posX = Mathf.Clamp(s.x * -1f , -1 , 1) ;
-			posX *= 0.7f;
 			GameObject prefab = Instantiate (weaponPrefab, transform.position + new Vector3(0f ,0.5f ,0 ), transform.rotation);
 			WeaponNomal script = prefab.GetComponent<WeaponNomal>();
 			// WeaponNomal reads these in its Start, which runs after this frame's assignments. A
